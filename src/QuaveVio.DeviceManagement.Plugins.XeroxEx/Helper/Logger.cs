@@ -1,0 +1,3 @@
+namespace Helper {
+    public delegate void Logger(int locationId, string message);
+}

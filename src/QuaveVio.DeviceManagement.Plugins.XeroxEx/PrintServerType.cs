@@ -1,0 +1,9 @@
+namespace QuaveVio.DeviceManagement.Plugins.XeroxEx 
+{
+    public enum PrintServerType
+    {
+        OutputManager,
+        Equitrac,
+        None
+    }
+}
