@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using System.ComponentModel;
-using Microsoft.Web.Services3.Messaging;
 using System.Xml;
 using System.Web.Services.Configuration;
 using System.Text;

@@ -1,7 +1,6 @@
 using QuaveVio.DeviceManagement.Contracts;
 using QuaveVio.DeviceManagement.Model;
 using QuaveVio.DeviceManagement.Plugins.NEUF;
-using QuaveVio.DeviceManagement.Plugins.XeroxEx.Helper;
 using QuaveVio.DeviceManagement.Plugins.XeroxEx.Resources;
 using QuaveVio.Framework.Contracts;
 using System;

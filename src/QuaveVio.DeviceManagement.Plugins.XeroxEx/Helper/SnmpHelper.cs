@@ -1,7 +1,6 @@
 using Lextm.SharpSnmpLib;
 using Lextm.SharpSnmpLib.Messaging;
 using Lextm.SharpSnmpLib.Security;
-using QuaveVio.Inc.Contracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
