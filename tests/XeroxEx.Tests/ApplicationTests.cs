@@ -13,7 +13,7 @@ namespace XeroxEx.Tests
         public ApplicationTests(DeviceFixture device)
         {
             this.device = device;
-            Assert.Equal(104, Driver().Perform("UnregisterApplication").Code);
+            device.Reset();
         }
 
         static PluginDriver Driver(params string[] settings)

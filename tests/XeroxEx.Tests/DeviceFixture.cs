@@ -57,6 +57,15 @@ namespace XeroxEx.Tests
             }
         }
 
+        /// <summary>Takes the application, accounting and authentication off the device.</summary>
+        public void Reset()
+        {
+            PluginDriver driver = new PluginDriver(Address);
+            Assert.Equal(104, driver.Perform("UnregisterApplication").Code);
+            Assert.Equal(105, driver.Perform("UnregisterAccounting").Code);
+            Assert.Equal(106, driver.Perform("UnregisterAuthentication").Code);
+        }
+
         /// <summary>The lines the device has printed since the mark.</summary>
         public string[] Lines(int mark = 0)
         {
