@@ -5,19 +5,10 @@ using Xunit;
 namespace XeroxEx.Tests
 {
     [Collection("Device")]
-    public class AccountingTests
+    public class AccountingTests : DeviceTests
     {
-        readonly DeviceFixture device;
-
-        public AccountingTests(DeviceFixture device)
+        public AccountingTests(DeviceFixture device) : base(device)
         {
-            this.device = device;
-            device.Reset();
-        }
-
-        static PluginDriver Driver(params string[] settings)
-        {
-            return new PluginDriver(DeviceFixture.Address, settings);
         }
 
         [Fact]

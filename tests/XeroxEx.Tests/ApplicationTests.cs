@@ -6,19 +6,10 @@ using Xunit;
 namespace XeroxEx.Tests
 {
     [Collection("Device")]
-    public class ApplicationTests
+    public class ApplicationTests : DeviceTests
     {
-        readonly DeviceFixture device;
-
-        public ApplicationTests(DeviceFixture device)
+        public ApplicationTests(DeviceFixture device) : base(device)
         {
-            this.device = device;
-            device.Reset();
-        }
-
-        static PluginDriver Driver(params string[] settings)
-        {
-            return new PluginDriver(DeviceFixture.Address, settings);
         }
 
         [Fact]

@@ -9,20 +9,11 @@ using Xunit;
 namespace XeroxEx.Tests
 {
     [Collection("Device")]
-    public class AuthenticationTests
+    public class AuthenticationTests : DeviceTests
     {
         const string ResetDeviceOID = "1.3.6.1.2.1.43.5.1.1.3.1";
-        readonly DeviceFixture device;
-
-        public AuthenticationTests(DeviceFixture device)
+        public AuthenticationTests(DeviceFixture device) : base(device)
         {
-            this.device = device;
-            device.Reset();
-        }
-
-        static PluginDriver Driver(params string[] settings)
-        {
-            return new PluginDriver(DeviceFixture.Address, settings);
         }
 
         [Theory]

@@ -94,6 +94,24 @@ namespace XeroxEx.Tests
         }
     }
 
+    /// <summary>Tests against the device stand-in, each starting with nothing registered on it.</summary>
+    [Collection("Device")]
+    public abstract class DeviceTests
+    {
+        protected readonly DeviceFixture device;
+
+        protected DeviceTests(DeviceFixture device)
+        {
+            this.device = device;
+            device.Reset();
+        }
+
+        protected static PluginDriver Driver(params string[] settings)
+        {
+            return new PluginDriver(DeviceFixture.Address, settings);
+        }
+    }
+
     [CollectionDefinition("Device")]
     public class DeviceCollection : ICollectionFixture<DeviceFixture>
     {

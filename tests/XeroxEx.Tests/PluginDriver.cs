@@ -10,7 +10,7 @@ using Xunit;
 namespace XeroxEx.Tests
 {
     /// <summary>Drives the plugin as the server does: a device and an application profile built from the plugin's own definitions.</summary>
-    class PluginDriver
+    public class PluginDriver
     {
         public readonly XeroxEipDeviceEx Plugin = new XeroxEipDeviceEx();
         public readonly Device Device;
