@@ -146,7 +146,6 @@ namespace Lextm.SharpSnmpLib
                 case 0x80: return "NoSuchObject";
                 case 0x81: return "NoSuchInstance";
                 case 0x82: return "EndOfMibView";
-                case 0x40: return string.Join(".", Content);
                 default: return Ber.ToUnsigned(Content).ToString();
             }
         }
@@ -330,8 +329,6 @@ namespace Lextm.SharpSnmpLib
         {
             List<Tlv> fields = tlv.Children;
             SnmpPdu pdu = new SnmpPdu();
-            pdu.Type = (SnmpType)tlv.Tag;
-            pdu.RequestId = fields[0].ToInt32();
             pdu.ErrorStatus = new Integer32(fields[1].ToInt32());
             pdu.Variables = fields[3].Children
                 .Select(binding => binding.Children)

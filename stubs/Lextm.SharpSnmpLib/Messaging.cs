@@ -23,9 +23,6 @@ namespace Lextm.SharpSnmpLib.Messaging
 
     internal sealed class SnmpPdu : ISnmpPdu
     {
-        internal SnmpType Type;
-        internal int RequestId;
-
         public Integer32 ErrorStatus { get; internal set; }
         public IList<Variable> Variables { get; internal set; }
     }
