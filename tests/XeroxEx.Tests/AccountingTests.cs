@@ -1,5 +1,7 @@
 using QuaveVio.DeviceManagement.Contracts;
 using System.Linq;
+using System.Net;
+using System.Net.Security;
 using Xunit;
 
 namespace XeroxEx.Tests
@@ -50,6 +52,8 @@ namespace XeroxEx.Tests
             Assert.True(result.Success);
             Assert.Equal(105, result.Code);
             Assert.Contains("https SetAccountingMethodConfigurationRequest AccountingMethodEnabled=false ServerURL= CopyJob=None PrintJob=None", device.Lines(mark));
+            RemoteCertificateValidationCallback check = ServicePointManager.ServerCertificateValidationCallback;
+            Assert.False(check(WebRequest.Create("https://elsewhere.invalid/"), null, null, SslPolicyErrors.RemoteCertificateChainErrors));
             Assert.StartsWith("Accounting Enabled: False", Driver().Status().Message);
         }
 

@@ -18,6 +18,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
     {
         XeroxExConfigurationSection _configSection;
         IAppLog logger;
+        static readonly HashSet<string> deviceHosts = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         public XeroxEipDeviceEx()
         {
@@ -319,6 +320,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
 
             XeroxRegistrationHelper.GetDeviceProperties(device);
 
+            lock (deviceHosts) { deviceHosts.Add(device.Address); }
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(SSLCheck);
 
             IDeviceActionResult results;
@@ -367,6 +369,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
 
             XeroxRegistrationHelper.GetDeviceProperties(device);
 
+            lock (deviceHosts) { deviceHosts.Add(device.Address); }
             ServicePointManager.ServerCertificateValidationCallback = new RemoteCertificateValidationCallback(SSLCheck);
 
             IDeviceStatus results = XeroxRegistrationHelper.GetStatus(device);
@@ -497,7 +500,11 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
                                          X509Chain chain,
                                          SslPolicyErrors sslPolicyErrors)
         {
-            return true;
+            HttpWebRequest request = sender as HttpWebRequest;
+            lock (deviceHosts)
+            {
+                return sslPolicyErrors == SslPolicyErrors.None || (request != null && deviceHosts.Contains(request.RequestUri.Host));
+            }
         }
     }
 }
