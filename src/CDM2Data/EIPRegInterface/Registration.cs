@@ -904,6 +904,7 @@ namespace Xerox.EIP.Registration
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }//try to write the file
         }
         //Helpers
