@@ -428,9 +428,16 @@ namespace Helper
             {
                 Result = "V2";
             }
-            if (!string.IsNullOrEmpty(SnmpHelper.GetStringValueV3(iPAddress, username, authPassword, SnmpHelper.AuthenticationProtocol.MD5, privPassword, SnmpHelper.PrivacyProtocol.DES, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
+            try
             {
-                Result += " V3";
+                if (!string.IsNullOrEmpty(SnmpHelper.GetStringValueV3(iPAddress, username, authPassword, SnmpHelper.AuthenticationProtocol.MD5, privPassword, SnmpHelper.PrivacyProtocol.DES, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
+                {
+                    Result += " V3";
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageHandler(LocationBase + 5, ex.Message);
             }
             if (string.IsNullOrEmpty(Result))
             {
