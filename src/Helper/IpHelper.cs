@@ -27,9 +27,9 @@ namespace Helper
             return MfpAddress;
         }
 
-        public static string GetIPv4Address(string ipv6Address)
+        public static string GetIPv4Address(string address)
         {
-            return GetIpAddressString(ipv6Address, AddressFamily.InterNetwork);
+            return GetIpAddressString(address, AddressFamily.InterNetwork);
         }
 
         public static IPAddress GetIpAddress(string address)

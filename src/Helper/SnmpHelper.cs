@@ -192,9 +192,9 @@ namespace Helper
                     || variable.Id.Equals(Messenger.UnknownSecurityName))
                     throw ErrorException.Create("Authentication Error", deviceAddress, messageV3);
             }
-            foreach (var var in variablesV3.Variables)
+            foreach (var variable in variablesV3.Variables)
             {
-                result += var.Data.ToString();
+                result += variable.Data.ToString();
             }
             return result;
         }
@@ -419,18 +419,18 @@ namespace Helper
             }
         }
 
-        internal static string TestSNMP(IPAddress iPAddress, string getCommunity, string username, string authPassword, string privPassword)
+        internal static string TestSNMP(IPAddress ipAddress, string getCommunity, string username, string authPassword, string privPassword)
         {
             string Result = string.Empty;
 
 
-            if(!string.IsNullOrEmpty(SnmpHelper.GetStringValue(iPAddress, getCommunity, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
+            if(!string.IsNullOrEmpty(SnmpHelper.GetStringValue(ipAddress, getCommunity, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
             {
                 Result = "V2";
             }
             try
             {
-                if (!string.IsNullOrEmpty(SnmpHelper.GetStringValueV3(iPAddress, username, authPassword, SnmpHelper.AuthenticationProtocol.MD5, privPassword, SnmpHelper.PrivacyProtocol.DES, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
+                if (!string.IsNullOrEmpty(SnmpHelper.GetStringValueV3(ipAddress, username, authPassword, SnmpHelper.AuthenticationProtocol.MD5, privPassword, SnmpHelper.PrivacyProtocol.DES, "1.3.6.1.2.1.43.5.1.1.17.1", 5)))
                 {
                     Result += " V3";
                 }

@@ -11,7 +11,7 @@ namespace Xerox.JBA
     class JBAHelper
     {
         private const string jbaBaseURL = "{1}://{0}/acct/";
-        private string _JBAProxy;
+        private string _jbaUrl;
 
         internal JBAHelper(string logPath, string deviceAddr, bool useSSL)
             : this(deviceAddr, useSSL)
@@ -21,12 +21,12 @@ namespace Xerox.JBA
         internal JBAHelper(string deviceAddr, bool useSSL)
         {
             string protocolUsed = useSSL ? "https" : "http"; 
-            _JBAProxy = string.Format(jbaBaseURL, deviceAddr, protocolUsed); 
+            _jbaUrl = string.Format(jbaBaseURL, deviceAddr, protocolUsed); 
         }
 
         internal string getJBAURL()
         {
-            return _JBAProxy;
+            return _jbaUrl;
         }
 
         /*
@@ -35,7 +35,7 @@ namespace Xerox.JBA
        */
         internal string get_auth()
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "get_auth");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "get_auth");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Method = "POST";
             string postString = "+aaav1.0+\n+d";
@@ -43,7 +43,7 @@ namespace Xerox.JBA
             httpRequest.ContentLength = byteData.Length;
             httpRequest.Headers.Add("Request-encoding:chunked");
             httpRequest.GetRequestStream().Write(byteData, 0, byteData.Length);
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim(); ;
+            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -52,10 +52,10 @@ namespace Xerox.JBA
          */
         internal string get_config()
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy+"get_config");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl+"get_config");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Headers.Add("Request-encoding:chunked");
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim(); ;
+            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -63,10 +63,10 @@ namespace Xerox.JBA
          */
         internal string get_acct()
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "get_acct");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "get_acct");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Headers.Add("Request-encoding:chunked");
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim(); ;
+            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -74,9 +74,9 @@ namespace Xerox.JBA
          */
         internal string purge()
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "purge");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "purge");
             httpRequest.ContentType = "application/xrx-acct-data";
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim(); ;
+            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -95,7 +95,7 @@ namespace Xerox.JBA
          */
         internal string set_auth(byte[] bytes)
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "set_auth");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "set_auth");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Method = "POST";
             httpRequest.ContentLength = bytes.Length;
@@ -146,7 +146,7 @@ namespace Xerox.JBA
          */
         internal string set_config(byte[] bytes)
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "set_config");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "set_config");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Method = "POST";
             httpRequest.ContentLength = bytes.Length;
@@ -157,7 +157,7 @@ namespace Xerox.JBA
 
         internal string purgeData()
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_JBAProxy + "set_auth");
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "set_auth");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Method = "POST";
             string postString = "+aaav1.0+\r+purge";

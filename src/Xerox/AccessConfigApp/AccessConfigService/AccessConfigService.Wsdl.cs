@@ -31,7 +31,7 @@ namespace Xerox.AccessConfigApp.AccessConfigService {
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
-    public delegate void GetInterfaceVersionCompletedEventHandlerRV(object sender, GetInterfaceVersionCompletedEventArgs e);
+    public delegate void GetInterfaceVersionCompletedEventHandler(object sender, GetInterfaceVersionCompletedEventArgs e);
     
     /// <remarks/>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "2.0.50727.42")]
