@@ -54,8 +54,8 @@ namespace AuthorityHelper
                 {
                     if (!Helper.SnmpHelper.SetString(ipAddress, setCommunity, adminPassword, AuXSAProtOID, "enable", timeoutSeconds))
                     {
-                        string oid_value_pair = string.Format("OI={0}:OV=1:", AuXSAProtOID);
-                        if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, oid_value_pair, timeoutSeconds))
+                        string oidValuePair = string.Format("OI={0}:OV=1:", AuXSAProtOID);
+                        if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, oidValuePair, timeoutSeconds))
                         {
                             logger(defaultError + 64, "Unable to enable XSA");
                         }
@@ -67,8 +67,6 @@ namespace AuthorityHelper
                     logger(defaultError + 1, string.Format("Could not resolve address {0}", webServerAddress));
                     return (false);
                 }
-
-                AddressFamily family = ip.AddressFamily;
 
                 string oidValue = string.Format("{0}.{1}", ip.ToString(), webServerPort.ToString());
                 if (!Helper.SnmpHelper.SetString(ipAddress, setCommunity, adminPassword, AuIPAddressOID, oidValue, timeoutSeconds))
@@ -212,8 +210,6 @@ namespace AuthorityHelper
                     return (false);
                 }
 
-                AddressFamily family = ip.AddressFamily;
-
                 string address = string.Format("{0}.{1}", ip.ToString(), webServerPort.ToString());
                 if (!Helper.SnmpHelper.SetStringV3(ipAddress, snmpUsername, snmpAuthenticationPassword, selectedAuthProtocol,
                     snmpPrivacyPassword, selectedPrivProtocol,
@@ -315,7 +311,7 @@ namespace AuthorityHelper
                 //Disable local logon
                 if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, "SA=LocalLogon:VL=false:", timeoutSeconds))
                 {
-                    if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, "OI=1.3.6.1.4.1.253.8.74.6.2.1.7.6.157.143.5:OV=2:", timeoutSeconds))
+                    if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, string.Format("OI={0}:OV=2:", AuLocalLogonOID), timeoutSeconds))
                     {
                         logger(defaultError + 31, "Unable to change local logon. This setting is not supported on some devices");
                     }
@@ -348,8 +344,8 @@ namespace AuthorityHelper
                 string value = Helper.SnmpHelper.GetStringValue(ipAddress, getCommunity, AuXSAProtOID, timeoutSeconds);
                 if (value.Equals("1"))
                 {
-                    string oid_value_pair = string.Format("OI={0}:OV=2:", AuXSAProtOID);
-                    if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, oid_value_pair, timeoutSeconds))
+                    string oidValuePair = string.Format("OI={0}:OV=2:", AuXSAProtOID);
+                    if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, oidValuePair, timeoutSeconds))
                     {
                         logger(defaultError + 65, "Unable to disable XSA");
                     }
@@ -421,7 +417,7 @@ namespace AuthorityHelper
                                     snmpPrivacyPassword, selectedPrivProtocol, "SA=LocalLogon:VL=false:", timeoutSeconds))
                 {
                     if (!Helper.SnmpHelper.TripleSetV3(ipAddress, adminPassword, snmpV3Username, snmpAuthenticationPassword, selectedAuthProtocol,
-                                    snmpPrivacyPassword, selectedPrivProtocol, "OI=1.3.6.1.4.1.253.8.74.6.2.1.7.6.157.143.5:OV=2:", timeoutSeconds))
+                                    snmpPrivacyPassword, selectedPrivProtocol, string.Format("OI={0}:OV=2:", AuLocalLogonOID), timeoutSeconds))
                     {
                         logger(defaultError + 31, "Unable to change local logon. This setting is not supported on some devices");
                     }
@@ -459,9 +455,9 @@ namespace AuthorityHelper
                                     snmpPrivacyPassword, selectedPrivProtocol, AuXSAProtOID, timeoutSeconds);
                 if (value.Equals("1"))
                 {
-                    string oid_value_pair = string.Format("OI={0}:OV=2:", AuXSAProtOID);
+                    string oidValuePair = string.Format("OI={0}:OV=2:", AuXSAProtOID);
                     if (!Helper.SnmpHelper.TripleSetV3(ipAddress, adminPassword, snmpV3Username, snmpAuthenticationPassword, selectedAuthProtocol,
-                                    snmpPrivacyPassword, selectedPrivProtocol, oid_value_pair, timeoutSeconds))
+                                    snmpPrivacyPassword, selectedPrivProtocol, oidValuePair, timeoutSeconds))
                     {
                         logger(defaultError + 65, "Unable to disable XSA");
                     }
