@@ -418,9 +418,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
         #region PropertyChange
         public List<IProperty> OnApplicationProfilePropertyChange(IApplicationProfile appProfile, string changedProperty)
         {
-            var updatedProperties = ProcessAppProperties(appProfile.Properties);
-
-            return updatedProperties;
+            return ProcessAppProperties(appProfile.Properties);
         }
 
         public List<IProperty> OnBeforeValidateApplicationProfileProperties(IApplicationProfile appProfile)
@@ -465,10 +463,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
 
         private static List<IProperty> ProcessAppProperties(IEnumerable<IProperty> appProperties)
         {
-            var configProperties = appProperties.ToList();
-            var properties = configProperties.ToList();
-
-            return properties;
+            return appProperties.ToList();
         }
 
         private static List<IProperty> ProcessDeviceProperties(IEnumerable<IProperty> deviceProperties, IEnumerable<IProperty> appProperties)

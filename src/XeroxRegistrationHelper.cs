@@ -11,7 +11,6 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
     using System.Configuration;
     using System.IO;
     using System.Net;
-    using static QuaveVio.DeviceManagement.Plugins.XeroxEx.XeroxRegistrationHelper;
 
     internal class XeroxRegistrationHelper
     {
@@ -889,8 +888,7 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
                 status = new DeviceStatus();
                 status.Success = false;
                 status.Code = 504;
-                string messageBuilder = string.Format("Code {0}: {1}", status.Code, ex.Message);
-                status.Message = messageBuilder;
+                status.Message = string.Format("Code {0}: {1}", status.Code, ex.Message);
                 LogError(ex);
             }
             return status;
@@ -1227,7 +1225,6 @@ namespace QuaveVio.DeviceManagement.Plugins.XeroxEx
             {
                 result.Success = false;
                 result.Code = 504;
-                string error = string.Format("Code {0}: {1}", result.Code, ex.Message);
                 LogError(ex);
             }
             if (!result.Success)

@@ -101,7 +101,6 @@ namespace Xerox.AccessConfigApp
             {
                 return (new XmlException("Unable to parse soap exception detail!", soapExc));
             }
-            string rootElement = detailDoc.DocumentElement.LocalName;
             return (soapExc);
         }
         private AccessConfigService.AccessConfigService _proxy;

@@ -881,8 +881,6 @@ namespace Xerox.EIP.Registration
     
         public void WriteRegistrationFile(string SaveFile, Registration Settings)
         {
-            XmlSerializer xmlSerializer = new XmlSerializer(typeof(Eip_Reg));
-
             Eip_Reg EipReg = new Eip_Reg();
             EipReg.Urls = new Eip_RegUrls();
             EipReg.ApplicationName = Settings.Name;
