@@ -242,7 +242,7 @@ namespace Helper
                     },
                 priv,
                 Messenger.MaxMessageSize,
-                report).GetResponse(60000, new IPEndPoint(deviceAddress, 161));
+                report).GetResponse(60000, endpoint);
 
             var variablesV3 = messageV3.Pdu();
             if (variablesV3.ErrorStatus.ToInt32() != 0)
@@ -307,7 +307,7 @@ namespace Helper
                 },
                 priv,
                 Messenger.MaxMessageSize,
-                report).GetResponse(60000, new IPEndPoint(deviceAddress, 161));
+                report).GetResponse(60000, endpoint);
             var variablesV3 = messageV3.Pdu();
             if (variablesV3.ErrorStatus.ToInt32() != 0)
             {
@@ -323,7 +323,7 @@ namespace Helper
                 },
                 priv,
                 Messenger.MaxMessageSize,
-                report).GetResponse(60000, new IPEndPoint(deviceAddress, 161));
+                report).GetResponse(60000, endpoint);
                 variablesV3 = messageV3.Pdu();
                 if (variablesV3.ErrorStatus.ToInt32() != 0)
                     return false;
@@ -386,7 +386,7 @@ namespace Helper
                     },
                 priv,
                 Messenger.MaxMessageSize,
-                report).GetResponse(60000, new IPEndPoint(deviceAddress, 161));
+                report).GetResponse(60000, endpoint);
 
             var variablesV3 = messageV3.Pdu();
             if (variablesV3.ErrorStatus.ToInt32() != 0)
