@@ -58,6 +58,7 @@ namespace AuthorityHelper
                         if (!Helper.SnmpHelper.TripleSet(ipAddress, setCommunity, adminPassword, oidValuePair, timeoutSeconds))
                         {
                             logger(defaultError + 64, "Unable to enable XSA");
+                            return (false);
                         }
                     }
                 }
@@ -471,6 +472,7 @@ namespace AuthorityHelper
                             snmpPrivacyPassword, selectedPrivProtocol, AuNWCPProtOID, "local", timeoutSeconds))
                     {
                         logger(defaultError + 35, "Unable to change authentication protocol.");
+                        return (false);
                     }
                 }
                 //Disable XsaProtocol
@@ -481,6 +483,7 @@ namespace AuthorityHelper
                             snmpPrivacyPassword, selectedPrivProtocol, AuXSAProtOID, "disable", timeoutSeconds))
                     {
                         logger(defaultError + 36, "Unable to change authentication protocol.");
+                        return (false);
                     }
                 }
                 //For devices older than 7.1
@@ -491,6 +494,7 @@ namespace AuthorityHelper
                             snmpPrivacyPassword, selectedPrivProtocol, AuWCPProtOID, 2, timeoutSeconds))
                     {
                         logger(defaultError + 5, "Unable to change authentication protocol.");
+                        return (false);
                     }
                 }
 
