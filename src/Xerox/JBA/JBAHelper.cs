@@ -42,8 +42,10 @@ namespace Xerox.JBA
             byte[] byteData = Encoding.ASCII.GetBytes(postString);
             httpRequest.ContentLength = byteData.Length;
             httpRequest.Headers.Add("Request-encoding:chunked");
-            httpRequest.GetRequestStream().Write(byteData, 0, byteData.Length);
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (Stream requestStream = httpRequest.GetRequestStream())
+                requestStream.Write(byteData, 0, byteData.Length);
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -55,7 +57,8 @@ namespace Xerox.JBA
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl+"get_config");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Headers.Add("Request-encoding:chunked");
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -66,7 +69,8 @@ namespace Xerox.JBA
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "get_acct");
             httpRequest.ContentType = "application/xrx-acct-data";
             httpRequest.Headers.Add("Request-encoding:chunked");
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -76,7 +80,8 @@ namespace Xerox.JBA
         {
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(_jbaUrl + "purge");
             httpRequest.ContentType = "application/xrx-acct-data";
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -100,8 +105,10 @@ namespace Xerox.JBA
             httpRequest.Method = "POST";
             httpRequest.ContentLength = bytes.Length;
             httpRequest.Headers.Add("Request-encoding:chunked");
-            httpRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (Stream requestStream = httpRequest.GetRequestStream())
+                requestStream.Write(bytes, 0, bytes.Length);
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         /*
@@ -151,8 +158,10 @@ namespace Xerox.JBA
             httpRequest.Method = "POST";
             httpRequest.ContentLength = bytes.Length;
             httpRequest.Headers.Add("Request-encoding:chunked");
-            httpRequest.GetRequestStream().Write(bytes, 0, bytes.Length);
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (Stream requestStream = httpRequest.GetRequestStream())
+                requestStream.Write(bytes, 0, bytes.Length);
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
 
         internal string purgeData()
@@ -164,8 +173,10 @@ namespace Xerox.JBA
             byte[] byteData = Encoding.ASCII.GetBytes(postString);
             httpRequest.ContentLength = byteData.Length;
             httpRequest.Headers.Add("Request-encoding:chunked");
-            httpRequest.GetRequestStream().Write(byteData, 0, byteData.Length);
-            return new StreamReader(httpRequest.GetResponse().GetResponseStream()).ReadToEnd().Trim();
+            using (Stream requestStream = httpRequest.GetRequestStream())
+                requestStream.Write(byteData, 0, byteData.Length);
+            using (WebResponse response = httpRequest.GetResponse())
+                return new StreamReader(response.GetResponseStream()).ReadToEnd().Trim();
         }
     }//End class JBAHelper
 }//End namespace JBA
