@@ -140,8 +140,8 @@ namespace Helper
                 if (!VerifyAddress(serverAddress))
                     return false;
 
-                var client = new TcpClient();
-                client.Connect(serverAddress, port);
+                using (var client = new TcpClient())
+                    client.Connect(serverAddress, port);
             }
             catch (Exception) // Port is closed.
             {
@@ -166,7 +166,7 @@ namespace Helper
                 return false;
             }
             var values = deviceAddress.Split(':');
-            if (values.Length > 1)
+            if (values.Length == 2)
             {
                 deviceAddress = values[0];
             }
@@ -180,10 +180,12 @@ namespace Helper
 
             try
             {
-                Ping ping = new Ping();
-                if (ping.Send(deviceAddress, 2000).Status == IPStatus.Success)
+                using (Ping ping = new Ping())
                 {
-                    return true;
+                    if (ping.Send(deviceAddress, 2000).Status == IPStatus.Success)
+                    {
+                        return true;
+                    }
                 }
                 reason = "timeout";
             }
