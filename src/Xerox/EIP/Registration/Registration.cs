@@ -821,7 +821,7 @@ namespace Xerox.EIP.Registration
 
                 //navigate to the child nodes
                 System.Xml.XmlNodeList children = doc.GetElementsByTagName("Registration");
-                if (children != null)
+                if (children.Count > 0)
                 {
                     foreach (XmlNode child in children[0])
                     {
@@ -840,9 +840,11 @@ namespace Xerox.EIP.Registration
                         else if (child.Name == "Description")
                             Settings.Description = child.InnerText;
                     }//foreach child node
-                }//if childArray is not null
+                }//if there is a Registration element
+                else
+                    throw new XmlException("No Registration element in " + fName);
             }
-            catch { }//try to Load document
+            catch { throw; }//try to Load document
         }
 
         private bool ReadOldRegistration(string fName, ref Registration Settings)
@@ -856,7 +858,6 @@ namespace Xerox.EIP.Registration
 
                 file = new System.IO.FileStream(fName, System.IO.FileMode.Open);
                 regEntry = (Eip_Reg)xmlSerializer.Deserialize(file);
-                fileRead = true;
 
                 Settings = new Registration();
                 Settings.Name = regEntry.ApplicationName;
@@ -867,6 +868,8 @@ namespace Xerox.EIP.Registration
                 Settings.DescriptionUrl = regEntry.Urls.DescriptionUrl;
                 Settings.ToolsIconUrl = regEntry.Urls.ToolsIconUrl;
                 Settings.Description = regEntry.Description;
+                Settings.LargeIconUrl = regEntry.Urls.LargeIconUrl;
+                fileRead = true;
             }
             catch (Exception e)
             {
@@ -889,15 +892,17 @@ namespace Xerox.EIP.Registration
             EipReg.Urls.SmallIconUrl = Settings.SmallIconUrl;
             EipReg.Urls.DescriptionUrl = Settings.DescriptionUrl;
             EipReg.Urls.ToolsIconUrl = Settings.ToolsIconUrl;
+            EipReg.Urls.LargeIconUrl = Settings.LargeIconUrl;
             EipReg.Description = Settings.Description;
 
             try
             {
-                System.IO.StreamWriter file = 
-                    new StreamWriter(SaveFile, false, UTF8Encoding.UTF8);
-                XmlSerializer s = new XmlSerializer(typeof(Eip_Reg));
-                s.Serialize(file, EipReg);
-                file.Close();
+                using (System.IO.StreamWriter file = 
+                    new StreamWriter(SaveFile, false, UTF8Encoding.UTF8))
+                {
+                    XmlSerializer s = new XmlSerializer(typeof(Eip_Reg));
+                    s.Serialize(file, EipReg);
+                }
             }
             catch (Exception e)
             {
@@ -955,7 +960,7 @@ namespace Xerox.EIP.Registration
                 case "UnsupportedArgumentException":
                     {
                         StringBuilder appTypes = new StringBuilder("Unsupported App Type(s): ");
-                        foreach (XmlElement node in detailDoc.SelectNodes("ApplicationType"))
+                        foreach (XmlElement node in detailDoc.SelectNodes("//ApplicationType"))
                         {
                             appTypes.Append(node.InnerText + " ");
                         }
