@@ -63,7 +63,7 @@ namespace AuthorityHelper
             arg.Append("</JBAPromptsByService></JBAByService></JBA></AccountingMethods>");
             arg.Append("<JobLimitsSettings><JobLimitsMethodSelected>JobBasedAccounting</JobLimitsMethodSelected>");
             arg.AppendFormat("<AuthorizationType><CopyJob>{0}</CopyJob><PrintJob>{1}</PrintJob></AuthorizationType>", requestPreAuthorizationForCopies ? "PreAuth" : "None", requestPreAuthorizationForPrints ? "PreAuth" : "None");
-            arg.AppendFormat("<ServerURL>{0}</ServerURL>", accountingServerUrl);
+            arg.AppendFormat("<ServerURL>{0}</ServerURL>", System.Security.SecurityElement.Escape(accountingServerUrl));
             arg.AppendFormat("<Timeout>{0}</Timeout>", 30);
             arg.Append("<PrintErrorHandling>Print</PrintErrorHandling></JobLimitsSettings></AccountingMethodConfigurationPayload>");
             request.AccessConfig_AccountingMethodConfigurationPayload = arg.ToString();

@@ -27,7 +27,7 @@ namespace AuthorityHelper
 
         public override string ToString()
         {
-            var srvAddr = ServerAddress;
+            var srvAddr = ServerAddress ?? string.Empty;
             var dotSplit = srvAddr.Split('.');
             if (dotSplit.Length == 5)
             {

@@ -99,7 +99,7 @@ namespace Xerox.AccessConfigApp
             }
             catch (System.Exception)
             {
-                return (new XmlException("Unable to parse soap exception detail!", soapExc));
+                return (soapExc);
             }
             return (soapExc);
         }
